@@ -13,6 +13,7 @@ public class ChooseLevelHandler : MonoBehaviour {
         {
             UIEventListener.Get(gameObjects[i]).onClick = LevelClickHandler;
         }
+        SetLittleLevelStatus(GameData.CurrentLevelNum, int.Parse(spriteBG.spriteName.Substring(2)));
     }
 
     void LevelClickHandler(GameObject go)

@@ -402,7 +402,7 @@ public class ShopManager : MonoBehaviour
 
     private void CoinPurchaseSuccessHandler(string SKU)
     {
-        string itemName = SKU.Substring(23);
+        string itemName = SKU.Substring(24);
         Debug.Log("SKU: " + itemName);
         if (itemName.IndexOf("hat") != -1)
         {
@@ -421,7 +421,7 @@ public class ShopManager : MonoBehaviour
     //VISA购买成功的回调
     private void VISAPurchaseSuccessHandler(string SKU)
     {
-        string itemName = SKU.Substring(23);
+        string itemName = SKU.Substring(24);
         Debug.Log("SKU: " + itemName);
         if (itemName.IndexOf("coin") != -1)
         {

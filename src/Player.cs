@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The player; GameManager only looks it up.
+/// </summary>
+public class Player : MonoBehaviour
+{
+}
