@@ -30,10 +30,11 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             case "show":
                 foreach (MonoBehaviour widget in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
                 {
+                    string name = (widget.transform.parent != null ? widget.transform.parent.name + "/" : "") + widget.name;
                     if (widget is UILabel label)
-                        Console.WriteLine(widget.name + ": " + label.text);
+                        Console.WriteLine(name + ": " + label.text);
                     else if (widget is UISprite sprite)
-                        Console.WriteLine(widget.name + " [" + sprite.spriteName + "]");
+                        Console.WriteLine(name + " [" + sprite.spriteName + "]");
                 }
                 break;
             case "":
