@@ -242,8 +242,9 @@ public class ShopManager : MonoBehaviour
     {
         int index = suitIndex + 2;
         SetSuitItemStatus(suitIndex, 1);
-        SetHatItemStatus(index, 1);
-        SetWingItemStatus(index, 1);
+        // A hat or wing that is already owned keeps its status, so an equipped one stays equipped.
+        if (GetHatItemStatus(index) == 0) SetHatItemStatus(index, 1);
+        if (GetWingItemStatus(index) == 0) SetWingItemStatus(index, 1);
         TooltipUtils.ShowToolTips(string.Format(GameString.STR_GET_SUIT,GameString.STR_SKIN_NAMES[index-1]));
     }
 
@@ -297,7 +298,7 @@ public class ShopManager : MonoBehaviour
 					int price = int.Parse(priceStr.Substring(0,3));
 					PurchaseItemByCoin(price, hatSKUArray[hatIndex - 1]);
 				}else{
-                    // Only hats 3 and 5 are set up for real-money payment here.
+                    // Only hats 3 and 5 are set up for real-money payment here; other hats open no dialog.
                     if (hatIndex == 3)
                     {
                         currentFTM = new string[]{ "FORTUMO_SERVICE_ID_HAT3", "FORTUMO_APP_SECRET_HAT3", "NOFATNODIE_HAT3" };
@@ -308,7 +309,7 @@ public class ShopManager : MonoBehaviour
                         currentFTM = new string[] { "FORTUMO_SERVICE_ID_HAT5", "FORTUMO_APP_SECRET_HAT5", "NOFATNODIE_HAT5" };
                         currentSKU = hatSKUArray[4];
                     }
-				    ShowPayTooltips();
+				    if (hatIndex == 3 || hatIndex == 5) ShowPayTooltips();
 				}
 			}
 			else if (status == 1)

@@ -196,6 +196,9 @@ public class JobTests : GameTest
         Click("close");
         Assert.Null(Find("GamePay"));
         Assert.Equal(0, Logged("purchase_start"));
+        Find("hat1").transform.FindChild("price").GetComponent<UILabel>().text = "$0.49";
+        Click("hat1");
+        Assert.Null(Find("GamePay"));
         Click("hat3");
         Click("sms");
         Click("wing5");

@@ -66,8 +66,6 @@ public class RuleTests : GameTest
     [Fact]
     public void SmsProductsAndGoogleSkusGrantTheirItems()
     {
-        Scenes.Load("MenuScene");
-        GameObject shop = Find("Shop");
         var purchases = new[]
         {
             ("SMSPurchaseSuccessHandler", FortumoIAP.SPN_ITEMCOIN_TWO, "00000", "00000", "000", 1000),
@@ -82,7 +80,8 @@ public class RuleTests : GameTest
         foreach ((string handler, string product, string hats, string wings, string suits, int coins) in purchases)
         {
             PlayerPrefs.DeleteAll();
-            shop.SendMessage(handler, product);
+            Scenes.Load("MenuScene");
+            Find("Shop").SendMessage(handler, product);
             Assert.Equal((hats, wings, suits, coins, true), (GameData.HatStatus, GameData.WingStatus, GameData.SuitStatus, GameData.GoldCoinNumber, GameData.IsAdRemoved));
         }
     }
