@@ -23,10 +23,10 @@ public class ChooseLevelHandler : MonoBehaviour {
         {
             audioMgr.BtnSoundPlay (0.2f);
             // Page number comes from the background sprite name after its first two characters.
-            int iCurrentLevelBtnNum = int.Parse(spriteBG.spriteName.Substring(2));
+            int iCurrentPageNum = int.Parse(spriteBG.spriteName.Substring(2));
             int i = int.Parse(go.name.Substring(1));
             // Ten levels per page; page 2, button "b3" gives (2-1)*10+3 = 13.
-            int iCurrentLevelNum = (iCurrentLevelBtnNum - 1) * 10 + i;
+            int iCurrentLevelNum = (iCurrentPageNum - 1) * 10 + i;
             Global.currentLevelNum = iCurrentLevelNum;
             Global.loadSceneName = "GameScene";
             Application.LoadLevel("LoadingScene");
