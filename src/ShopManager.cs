@@ -552,19 +552,19 @@ public class ShopManager : MonoBehaviour
 
     /****************************************道具状态控制接口******************************************/
     /// <summary>
-    /// 设置index为fat_index的皮肤的状态，参数大于0且不大于皮肤数量，参数表未花费的状态为0，已花费未装备的状态为1，想装备为2
+    /// 设置index为hat_index的皮肤的状态，参数大于0且不大于皮肤数量，参数表未花费的状态为0，已花费未装备的状态为1，想装备为2
     /// </summary>
-    /// <param name='fat_index'>
-    /// Fat_index.
+    /// <param name='hat_index'>
+    /// Hat_index.
     /// </param>
     /// <param name='status'>
     /// Status.
     /// </param>
-    public void SetHatItemStatus (int fat_index, int status)
+    public void SetHatItemStatus (int hat_index, int status)
     {
         // The index starts at 1. The saved value is written first, then the markers, then the
         // cache is reloaded. Status 0 or any value other than 1 or 2 hides both markers.
-        int index = fat_index - 1;
+        int index = hat_index - 1;
         GameObject origin = hatItems[index].FindChild("O").gameObject;
         GameObject given = hatItems[index].FindChild("E").gameObject;
         GameData.SetHatStatus (index, status);
@@ -624,9 +624,9 @@ public class ShopManager : MonoBehaviour
         RefreshSuitStatus ();
     }
 
-    public int GetHatItemStatus (int fat_index)
+    public int GetHatItemStatus (int hat_index)
     {
-        int index = fat_index - 1;
+        int index = hat_index - 1;
         // Only indexes past the end give -1; an index of 0 or less is not checked here. The
         // character is parsed as a digit, so only '0' to '9' are valid in the saved string.
         if (index < allHatStatus.Length)
