@@ -101,17 +101,17 @@ public class ShopManager : MonoBehaviour
 	private void InitThreeStatusItems (string status, Transform[] array)
 	{
 		for (int i = 0, count = status.Length; i < count; i++) {
-			GameObject obj =  array [i].FindChild( "O").gameObject;
+			GameObject objOwned =  array [i].FindChild( "O").gameObject;
 			GameObject objEquipped = array[i].FindChild("E").gameObject;
 			char c = status[i];
 			if (c == '0') {
-				obj.SetActive (false);
+				objOwned.SetActive (false);
 				objEquipped.SetActive (false);
 			} else if (c == '1') {
-				obj.SetActive (true);
+				objOwned.SetActive (true);
 				objEquipped.SetActive (false);
 			} else {
-				obj.SetActive (false);
+				objOwned.SetActive (false);
 				objEquipped.SetActive (true);
 			}
 		}
@@ -125,12 +125,12 @@ public class ShopManager : MonoBehaviour
 		for (int i = 0, count = status.Length; i<count; i++) {
 			if(i < array.Length)
 			{
-				GameObject obj =  array[i].FindChild ( "O").gameObject;
+				GameObject objOwned =  array[i].FindChild ( "O").gameObject;
 				char c = status[i];
 				if (c == '0') {
-					obj.SetActive (false);
+					objOwned.SetActive (false);
 				} else {
-					obj.SetActive (true);
+					objOwned.SetActive (true);
 				}
 			}else{
 				break;
@@ -565,18 +565,18 @@ public class ShopManager : MonoBehaviour
         // The index starts at 1. The saved value is written first, then the markers, then the
         // cache is reloaded. Status 0 or any value other than 1 or 2 hides both markers.
         int index = hat_index - 1;
-        GameObject origin = hatItems[index].FindChild("O").gameObject;
-        GameObject given = hatItems[index].FindChild("E").gameObject;
+        GameObject objOwned = hatItems[index].FindChild("O").gameObject;
+        GameObject objEquipped = hatItems[index].FindChild("E").gameObject;
         GameData.SetHatStatus (index, status);
         if (status == 1) {
-            origin.SetActive(true);
-            given.SetActive(false);
+            objOwned.SetActive(true);
+            objEquipped.SetActive(false);
         } else if (status == 2) {
-            origin.SetActive(false);
-            given.SetActive(true);
+            objOwned.SetActive(false);
+            objEquipped.SetActive(true);
         } else {
-            origin.SetActive(false);
-            given.SetActive(false);
+            objOwned.SetActive(false);
+            objEquipped.SetActive(false);
         }
         RefreshHatStatus ();
     }
@@ -584,23 +584,23 @@ public class ShopManager : MonoBehaviour
     public void SetWingItemStatus (int wing_index, int status)
     {
         int index = wing_index - 1;
-        GameObject origin = wingItems [index].FindChild ("O").gameObject;
-        GameObject given = wingItems [index].FindChild ("E").gameObject;
+        GameObject objOwned = wingItems [index].FindChild ("O").gameObject;
+        GameObject objEquipped = wingItems [index].FindChild ("E").gameObject;
         GameData.SetWingStatus (index, status);
         if (status == 1)
         {
-            origin.SetActive (true);
-            given.SetActive (false);
+            objOwned.SetActive (true);
+            objEquipped.SetActive (false);
         }
         else if (status == 2)
         {
-            origin.SetActive (false);
-            given.SetActive (true);
+            objOwned.SetActive (false);
+            objEquipped.SetActive (true);
         }
         else
         {
-            origin.SetActive (false);
-            given.SetActive (false);
+            objOwned.SetActive (false);
+            objEquipped.SetActive (false);
         }
         RefreshWingStatus ();
     }
@@ -611,15 +611,15 @@ public class ShopManager : MonoBehaviour
     public void SetSuitItemStatus (int suit_index, int status)
     {
         int index = suit_index - 1;
-        GameObject origin = suitItems [index].FindChild ("O").gameObject;
+        GameObject objOwned = suitItems [index].FindChild ("O").gameObject;
         GameData.SetSuitStatus (index, status);
         if (status == 1)
         {
-            origin.SetActive (true);
+            objOwned.SetActive (true);
         }
         else
         {
-            origin.SetActive (false);
+            objOwned.SetActive (false);
         }
         RefreshSuitStatus ();
     }
@@ -668,15 +668,15 @@ public class ShopManager : MonoBehaviour
     public void SetFreeItemStatus (int free_index, int status)
     {
         int index = free_index - 1;
-        GameObject origin = freeItems [index].FindChild ("O").gameObject;
+        GameObject objOwned = freeItems [index].FindChild ("O").gameObject;
         GameData.SetFreeStatus (index, status);
         if (status == 1)
         {
-            origin.SetActive (true);
+            objOwned.SetActive (true);
         }
         else
         {
-            origin.SetActive (false);
+            objOwned.SetActive (false);
         }
         RefreshFreeStatus ();
     }
