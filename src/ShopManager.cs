@@ -303,13 +303,14 @@ public class ShopManager : MonoBehaviour
                     {
                         currentFTM = new string[]{ "FORTUMO_SERVICE_ID_HAT3", "FORTUMO_APP_SECRET_HAT3", "NOFATNODIE_HAT3" };
                         currentSKU = hatSKUArray[2];
+                        ShowPayTooltips();
                     }
                     else if (hatIndex == 5)
                     {
                         currentFTM = new string[] { "FORTUMO_SERVICE_ID_HAT5", "FORTUMO_APP_SECRET_HAT5", "NOFATNODIE_HAT5" };
                         currentSKU = hatSKUArray[4];
+                        ShowPayTooltips();
                     }
-				    if (hatIndex == 3 || hatIndex == 5) ShowPayTooltips();
 				}
 			}
 			else if (status == 1)
